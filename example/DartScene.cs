@@ -66,7 +66,7 @@ public class DartScene
     }
 
     // Runs frames for that many seconds.
-    public void Frames(float seconds)
+    void Frames(float seconds)
     {
         for (int i = (int)Math.Round(seconds / FrameLength); i > 0; i--)
             PlayerLoop.Frame(FrameLength);

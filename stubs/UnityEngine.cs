@@ -81,7 +81,7 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
-            GameObject clone = new GameObject(parent == null ? name + "(Clone)" : name) { tag = tag, activeSelf = activeSelf };
+            GameObject clone = new GameObject(name) { tag = tag, activeSelf = activeSelf };
             clone.transform.position = transform.position;
             clone.transform.rotation = transform.rotation;
             clone.transform.parent = parent;
