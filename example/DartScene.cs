@@ -113,11 +113,11 @@ public class DartScene
         StringBuilder state = new StringBuilder();
         foreach (GameObject player in Players)
         {
-            Camera camera = player.GetComponentInChildren<Camera>();
+            Camera camera = player.GetComponentInChildren<Camera>(true);
             Rect rect = camera.rect;
             state.AppendLine($"{player.name} rect ({F(rect.x)}, {F(rect.y)}, {F(rect.width)}, {F(rect.height)}) camera "
                 + (camera.enabled ? "on" : "off") + (player.activeSelf ? "" : " inactive")
-                + " | " + player.GetComponentInChildren<Text>().text.Replace('\n', ' '));
+                + " | " + player.GetComponentInChildren<Text>(true).text.Replace('\n', ' '));
         }
         state.AppendLine("darts in play: " + DartCounter.numDartsNow);
         for (int i = 0; i < DartCounter.numDartsNow; i++)

@@ -93,26 +93,26 @@ public class CameraController : MonoBehaviour
         // closes that view and stops its health text from updating.
         if (!Plyr1Enabled && !Cam1Disabled)
         {
-            Plyr1Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr1Cam.GetComponentInChildren<CameraGUI>().drawSelf = false;
+            Plyr1Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr1Cam.GetComponentInChildren<CameraGUI>(true).drawSelf = false;
             Cam1Disabled = true;
         }
         if (!Plyr2Enabled && !Cam2Disabled)
         {
-            Plyr2Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr2Cam.GetComponentInChildren<CameraGUI>().drawSelf = false;
+            Plyr2Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr2Cam.GetComponentInChildren<CameraGUI>(true).drawSelf = false;
             Cam2Disabled = true;
         }
         if (!Plyr3Enabled && !Cam3Disabled)
         {
-            Plyr3Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr3Cam.GetComponentInChildren<CameraGUI>().drawSelf = false;
+            Plyr3Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr3Cam.GetComponentInChildren<CameraGUI>(true).drawSelf = false;
             Cam3Disabled = true;
         }
         if (!Plyr4Enabled && !Cam4Disabled)
         {
-            Plyr4Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr4Cam.GetComponentInChildren<CameraGUI>().drawSelf = false;
+            Plyr4Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr4Cam.GetComponentInChildren<CameraGUI>(true).drawSelf = false;
             Cam4Disabled = true;
         }
     }
@@ -128,10 +128,10 @@ public class CameraController : MonoBehaviour
         NumPlyrs = numPlayers;
         if (NumPlyrs == 4)
         {
-            Plyr1Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0.5f, 0.5f, 0.5f);
-            Plyr2Cam.GetComponentInChildren<Camera>().rect = new Rect(0.5f, 0.5f, 0.5f, 0.5f);
-            Plyr3Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0.5f, 0.5f);
-            Plyr4Cam.GetComponentInChildren<Camera>().rect = new Rect(0.5f, 0f, 0.5f, 0.5f);
+            Plyr1Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0.5f, 0.5f, 0.5f);
+            Plyr2Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0.5f, 0.5f, 0.5f, 0.5f);
+            Plyr3Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0.5f, 0.5f);
+            Plyr4Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0.5f, 0f, 0.5f, 0.5f);
             Plyr2Enabled = true;
             Plyr3Enabled = true;
             Plyr4Enabled = true;
@@ -139,30 +139,30 @@ public class CameraController : MonoBehaviour
         }
         else if (NumPlyrs == 3)
         {
-            Plyr1Cam.GetComponentInChildren<Camera>().rect = new Rect(0, 0.5f, 0.5f, 0.5f);
-            Plyr2Cam.GetComponentInChildren<Camera>().rect = new Rect(0.5f, 0.5f, 0.5f, 0.5f);
-            Plyr3Cam.GetComponentInChildren<Camera>().rect = new Rect(0, 0, 0.5f, 0.5f);
-            Plyr4Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr1Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0, 0.5f, 0.5f, 0.5f);
+            Plyr2Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0.5f, 0.5f, 0.5f, 0.5f);
+            Plyr3Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0, 0, 0.5f, 0.5f);
+            Plyr4Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
             Plyr2Enabled = true;
             Plyr3Enabled = true;
             Plyr4Enabled = false;
         }
         else if (NumPlyrs == 2)
         {
-            Plyr1Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0.5f, 1f);
-            Plyr2Cam.GetComponentInChildren<Camera>().rect = new Rect(0.5f, 0f, 0.5f, 1f);
-            Plyr3Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr4Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr1Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0.5f, 1f);
+            Plyr2Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0.5f, 0f, 0.5f, 1f);
+            Plyr3Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr4Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
             Plyr2Enabled = true;
             Plyr3Enabled = false;
             Plyr4Enabled = false;
         }
         else
         {
-            Plyr1Cam.GetComponentInChildren<Camera>().rect = new Rect(0, 0, 1f, 1f);
-            Plyr2Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr3Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
-            Plyr4Cam.GetComponentInChildren<Camera>().rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr1Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0, 0, 1f, 1f);
+            Plyr2Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr3Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
+            Plyr4Cam.GetComponentInChildren<Camera>(true).rect = new Rect(0f, 0f, 0f, 0f);
             Plyr2Enabled = false;
             Plyr3Enabled = false;
             Plyr4Enabled = false;
@@ -175,10 +175,10 @@ public class CameraController : MonoBehaviour
     /// </summary>
     public void DisableCameras()
     {
-        Plyr1Cam.GetComponentInChildren<Camera>().enabled = Plyr1Enabled;
-        Plyr2Cam.GetComponentInChildren<Camera>().enabled = Plyr2Enabled;
-        Plyr3Cam.GetComponentInChildren<Camera>().enabled = Plyr3Enabled;
-        Plyr4Cam.GetComponentInChildren<Camera>().enabled = Plyr4Enabled;
+        Plyr1Cam.GetComponentInChildren<Camera>(true).enabled = Plyr1Enabled;
+        Plyr2Cam.GetComponentInChildren<Camera>(true).enabled = Plyr2Enabled;
+        Plyr3Cam.GetComponentInChildren<Camera>(true).enabled = Plyr3Enabled;
+        Plyr4Cam.GetComponentInChildren<Camera>(true).enabled = Plyr4Enabled;
 
     }
 }

@@ -54,9 +54,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        // Self, then descendants, active or not.
-        public T GetComponentInChildren<T>() where T : Component =>
-            Tree().Select(obj => obj.GetComponent<T>()).FirstOrDefault(component => component != null);
+        // Self, then descendants: only those active in the hierarchy, unless includeInactive.
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component =>
+            Tree().Where(obj => includeInactive || obj.activeInHierarchy).Select(obj => obj.GetComponent<T>()).FirstOrDefault(component => component != null);
 
         // Self, then ancestors.
         public T GetComponentInParent<T>() where T : Component =>

@@ -25,7 +25,7 @@ public class GameTests
 
     static string Views(DartScene scene) => string.Join("|", scene.Players.Select(player =>
     {
-        Camera camera = player.GetComponentInChildren<Camera>();
+        Camera camera = player.GetComponentInChildren<Camera>(true);
         return System.FormattableString.Invariant($"{camera.rect.x} {camera.rect.y} {camera.rect.width} {camera.rect.height} ")
             + (camera.enabled ? "on" : "off");
     }));
@@ -34,7 +34,7 @@ public class GameTests
 
     static int Health(DartScene scene, int player) => scene.Players[player].GetComponent<Health>().plyrHealth;
 
-    static string Hud(DartScene scene, int player) => scene.Players[player].GetComponentInChildren<Text>().text;
+    static string Hud(DartScene scene, int player) => scene.Players[player].GetComponentInChildren<Text>(true).text;
 
     [Theory]
     [InlineData(1, "0 0 1 1 on|0 0 0 0 off|0 0 0 0 off|0 0 0 0 off")]
@@ -143,7 +143,7 @@ public class GameTests
 
         Assert.False(scene.Players[1].activeSelf);
         Assert.Equal("0 0.5 0.5 0.5 on|0 0 0 0 off|0 0 0.5 0.5 on|0.5 0 0.5 0.5 on", Views(scene));
-        Assert.False(scene.Players[1].GetComponentInChildren<CameraGUI>().drawSelf);
+        Assert.False(scene.Players[1].GetComponentInChildren<CameraGUI>(true).drawSelf);
         Assert.Equal("Health: 1\nDarts: 17", Hud(scene, 1));
         scene.Run("fire Fire2 1.5");
         Assert.Equal(4, DartCounter.numDartsNow);
