@@ -54,8 +54,9 @@ public class Dart : MonoBehaviour
         else
         {
             // Picking up a dart removes it from the shared pool and gives the player one more
-            // dart.
-            if (other.gameObject.GetComponentInParent<Shoot>()){
+            // dart. A dart already picked up by another contact in the same step is no longer in
+            // the pool, and is not picked up again.
+            if (other.gameObject.GetComponentInParent<Shoot>() && System.Array.IndexOf(DartCounter.allDarts, gameObject) >= 0){
                 DartCounter.PickUpDart(gameObject);
                 other.gameObject.GetComponentInParent<Shoot>().numberDarts++;
             }

@@ -43,6 +43,7 @@ public class DartCounter : MonoBehaviour
     /// <summary>
     /// Rebuilds the array without thisDart, keeping the remaining order, and then clears the freed
     /// last slot. If thisDart is not found, every entry is kept and the count still drops by one.
+    /// With the pool already empty it only prints an error.
     /// </summary>
     public static void PickUpDart(GameObject thisDart ){
         GameObject[] newDarts = new GameObject[DartCounter.numDartsNow ];
@@ -61,6 +62,7 @@ public class DartCounter : MonoBehaviour
         if (numDartsNow <=0)
             {
                 print("Errol");
+                return;
             }
         numDartsNow--;  
 
